@@ -185,9 +185,10 @@ public abstract class GameController : MonoBehaviour, IMusicBeatsListener
     void Update()
     {
         int missed = 0;
+        float now = getCurrentPlayTime();
         foreach (NoteControllerBase note in noteList)
         {
-            if (note.gameObject.activeSelf && !note.isHit && getCurrentPlayTime() > note.deadlineTime)
+            if (note.gameObject.activeSelf && !note.isHit && now > note.deadlineTime)
             {
                 note.isHit = true;
                 missed++;
@@ -258,13 +259,15 @@ public abstract class GameController : MonoBehaviour, IMusicBeatsListener
     {
         float now = getCurrentPlayTime();
         NoteControllerBase target = null;
+        float targetOffset = 0;
         foreach (NoteControllerBase note in noteList)
         {
             float offset = Math.Abs(note.accurateBeatTime - now);
             if (note.gameObject.activeSelf && !note.isHit && note.ThrowDirection == throwDirection && offset <= note.minDeviationBeatTime
-                && (target == null || offset < Math.Abs(target.accurateBeatTime - now)))
+                && (target == null || offset < targetOffset))
             {
                 target = note;
+                targetOffset = offset;
             }
         }
         if (target == null)
@@ -273,7 +276,7 @@ public abstract class GameController : MonoBehaviour, IMusicBeatsListener
         }
 
         target.isHit = true;
-        if (Math.Abs(target.accurateBeatTime - now) <= target.minAccutateBeatTime)
+        if (targetOffset <= target.minAccutateBeatTime)
         {
             target.ChangeToAccuratePunch();
             score += ACCURATE_SCORE;
