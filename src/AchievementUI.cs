@@ -16,6 +16,7 @@ public class AchievementUI : MonoBehaviour
     AchievementManager achievementManager = new AchievementManager();
 
     private GameObject NextIcon;
+    private Sprite NextIconBG;
 
     List<AchievementIcon> achievementIcons = new List<AchievementIcon>();
 
@@ -95,8 +96,12 @@ public class AchievementUI : MonoBehaviour
         // Restores the previous selection's background before marking the new one.
         if(NextIcon!=null && NextIcon!= achievementIcons[id - 1].gameObject)
         {
-            NextIcon.transform.Find("Image_Bg").GetComponent<Image>().sprite = ImageActivateBG;
+            NextIcon.transform.Find("Image_Bg").GetComponent<Image>().sprite = NextIconBG;
             NextIcon.transform.Find("Image_Bg").GetComponent<Image>().SetNativeSize();
+        }
+        if (NextIcon != achievementIcons[id - 1].gameObject)
+        {
+            NextIconBG = achievementIcons[id - 1].transform.Find("Image_Bg").GetComponent<Image>().sprite;
         }
 
         achievementIcons[id - 1].transform.Find("Image_Bg").GetComponent<Image>().sprite = ImageSelect;

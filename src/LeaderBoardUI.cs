@@ -164,12 +164,14 @@ public class LeaderBoardUI : MonoBehaviour
     }
 
     /// <summary>
-    /// The profile image can arrive after the score, so the icon stays hidden until it is set.
+    /// The profile image can arrive after the score, so the icon stays hidden until it is set, or
+    /// until the row is destroyed.
     /// </summary>
     IEnumerator SetImage(IUserProfile user, GameObject item)
     {
         item.transform.Find("Sprite_IconBg").gameObject.SetActive(false);
-        yield return new WaitUntil(()=> user.image!=null);
+        yield return new WaitUntil(()=> item == null || user.image!=null);
+        if (item == null) yield break;
         item.transform.Find("Sprite_IconBg").gameObject.SetActive(true);
         item.transform.Find("Sprite_IconBg/Sprite_IconMask/Sprite_Icon").gameObject.GetComponent<Image>().sprite = Sprite.Create(user.image, new Rect(0, 0, user.image.width, user.image.height), new Vector2(0.5f, 0.5f));
     }

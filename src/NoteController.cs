@@ -154,12 +154,13 @@ public class NoteController : NoteControllerBase
     }
 
     /// <summary>
-    /// The current speeds and throwFlyTime are kept, so the note continues from where it is in
-    /// state 2.
+    /// The current speeds are kept and throwFlyTime restarts, so the note continues from where it
+    /// is in state 2.
     /// </summary>
     public override void ChangeAccuratePunchNotOffset()
     {
         Debug.Log("准确击中");
+        throwFlyTime = 0;
         RealHitPosition = this.transform.position;
         FlyState = 2;
     }
@@ -180,9 +181,9 @@ public class NoteController : NoteControllerBase
 
             float Xtarget = PunchPosX - RealHitPosition.x;
             float ztarget = PunchPosZ - RealHitPosition.z;
+            GravityY = 700;
             float Ytarget = _flyTime / 2 - (RealHitPosition.y - PunchPosY) / (GravityY * _flyTime);
 
-            GravityY = 700;
             XInitSpeed = (Xtarget - WindVelocityX * _flyTime * _flyTime / 2) / _flyTime;
             YInitSpeed = Ytarget * GravityY;
             ZInitSpeed = (ztarget - WindVelocityZ * _flyTime * _flyTime / 2) / _flyTime;
@@ -214,9 +215,9 @@ public class NoteController : NoteControllerBase
 
         float Xtarget = PunchPosX - RealHitPosition.x;
         float ztarget = PunchPosZ - RealHitPosition.z;
+        GravityY = 700;
         float Ytarget = _flyTime / 2 - (RealHitPosition.y - PunchPosY) / (GravityY * _flyTime);
 
-        GravityY = 700;
         XInitSpeed = (Xtarget - WindVelocityX * _flyTime * _flyTime / 2) / _flyTime;
         YInitSpeed = Ytarget * GravityY;
         ZInitSpeed = (ztarget - WindVelocityZ * _flyTime * _flyTime / 2) / _flyTime;

@@ -164,6 +164,8 @@ public class Jobs
         Run("click " + icons + "Icon_1");
         Assert.Equal("Content_Locked", SpriteAt("Canvas/Achievement/Image_Content"));
         Assert.Equal("Bg_Activate", SpriteAt(icons + "Icon_3/Image_Bg"));
+        Run("click " + icons + "Icon_2");
+        Assert.Equal("Bg_Locked", SpriteAt(icons + "Icon_1/Image_Bg"));
         Assert.Contains("AchievementIcon OnDrag", Run("drag " + icons + "Icon_2 300"));
         Assert.Equal(0.7f, At<ScrollRect>("Canvas/Achievement/Panel/Scroll View").verticalNormalizedPosition, 3);
         Run("click Canvas/Achievement/Button_Close");
