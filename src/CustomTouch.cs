@@ -8,7 +8,7 @@ using UnityEngine;
 public class CustomTouch : MonoBehaviour
 {
     public static event Action<Vector2> DownEventDispatcher;
-    public static event Action<Vector2> SwapeEventDispatcher;
+    public static event Action<Vector2> SwipeEventDispatcher;
 
     const float SWIPE_TIME = 0.3f;
     const float SWIPE_DISTANCE = 100;
@@ -30,7 +30,7 @@ public class CustomTouch : MonoBehaviour
             Vector2 swipe = (Vector2)Input.mousePosition - downPosition;
             if (Time.time - downTime <= SWIPE_TIME && swipe.magnitude >= SWIPE_DISTANCE)
             {
-                SwapeEventDispatcher?.Invoke(swipe);
+                SwipeEventDispatcher?.Invoke(swipe);
             }
         }
     }

@@ -44,7 +44,7 @@ public abstract class GameController : MonoBehaviour, IMusicBeatsListener
         level = 1;
         score = 0;
         blood = MAX_BLOOD;
-        levelData = config.GetLevelDataWitchLevel(level);
+        levelData = config.GetLevelDataWithLevel(level);
     }
 
     protected void _OnEnable()
@@ -91,7 +91,7 @@ public abstract class GameController : MonoBehaviour, IMusicBeatsListener
     public void LoadSongAsset()
     {
         level++;
-        levelData = config.GetLevelDataWitchLevel(level);
+        levelData = config.GetLevelDataWithLevel(level);
         LoadNextLevel();
     }
 
@@ -113,7 +113,7 @@ public abstract class GameController : MonoBehaviour, IMusicBeatsListener
     {
     }
 
-    public virtual void UpdateLevelEevaluate(int _level = 1)
+    public virtual void UpdateLevelEvaluate(int _level = 1)
     {
     }
 
@@ -146,7 +146,7 @@ public abstract class GameController : MonoBehaviour, IMusicBeatsListener
         SetTouchActive(true);
     }
 
-    public void OnReturnGameMenuScenceClick()
+    public void OnReturnGameMenuSceneClick()
     {
         uIController.SetMainGameUI(false, false);
         gameObject.SetActive(false);
@@ -173,7 +173,7 @@ public abstract class GameController : MonoBehaviour, IMusicBeatsListener
         if (blood <= 0)
         {
             PostScore();
-            OnReturnGameMenuScenceClick();
+            OnReturnGameMenuSceneClick();
         }
     }
     #endregion
@@ -225,7 +225,7 @@ public abstract class GameController : MonoBehaviour, IMusicBeatsListener
             note.TotalflyingTime = isDown ? levelData.OneBeatTime + 3 * note.StageFlyingTime : note.StageFlyingTime;
             note.GravityY = 2000;
             note.accurateBeatTime = (wavIndex * levelData.BeatsOfWave + beatIndex) * levelData.OneBeatTime + note.TotalflyingTime;
-            note.minAccutateBeatTime = 0.1f;
+            note.minAccurateBeatTime = 0.1f;
             note.minDeviationBeatTime = 0.2f;
             note.deadlineTime = note.accurateBeatTime + 0.2f;
             note.SwipeHidePosition = isLeft ? NotePositionConfig.LeftSwipeHide : NotePositionConfig.RightSwipeHide;
@@ -276,7 +276,7 @@ public abstract class GameController : MonoBehaviour, IMusicBeatsListener
         }
 
         target.isHit = true;
-        if (targetOffset <= target.minAccutateBeatTime)
+        if (targetOffset <= target.minAccurateBeatTime)
         {
             target.ChangeToAccuratePunch();
             score += ACCURATE_SCORE;
@@ -349,7 +349,7 @@ public abstract class GameController : MonoBehaviour, IMusicBeatsListener
 
     public void OnMusicEnd()
     {
-        UpdateLevelEevaluate(level);
+        UpdateLevelEvaluate(level);
     }
 
     public void OnHalfBeat(int wavIndex, int beatIndex, int value)

@@ -9,7 +9,7 @@ public class ImageEffect : MonoBehaviour
 {
     Novice[] MyNovice;
     [HideInInspector]
-    public Animation[] MyAniamtion;
+    public Animation[] MyAnimation;
     public Sprite L_Pressed;
     public Sprite R_Pressed;
     public Sprite LR_Pressed;
@@ -17,7 +17,7 @@ public class ImageEffect : MonoBehaviour
     private void Awake()
     {
         MyNovice = this.GetComponentsInChildren<Novice>();
-        MyAniamtion = this.GetComponentsInChildren<Animation>(); 
+        MyAnimation = this.GetComponentsInChildren<Animation>(); 
         setspritenormal();
     }
 
@@ -26,13 +26,13 @@ public class ImageEffect : MonoBehaviour
     /// </summary>
     public void EnlargeEffectFunc(int _index)
     {
-        if (MyNovice[_index].iSaccurateHitTime)
+        if (MyNovice[_index].isAccurateHitTime)
         {
-            MyAniamtion[_index].Play("NoviceHitAnimation");    
+            MyAnimation[_index].Play("NoviceHitAnimation");    
         }
         else
         {
-            MyAniamtion[_index].Play("NoviceNomalAnimation");
+            MyAnimation[_index].Play("NoviceNomalAnimation");
         } 
     }
 
@@ -44,7 +44,7 @@ public class ImageEffect : MonoBehaviour
     {
         if (is_perfect_Hit_time)
         {
-            MyNovice[index].iSaccurateHitTime = true;
+            MyNovice[index].isAccurateHitTime = true;
             switch (HitState)
             {
                 case "left":
@@ -63,7 +63,7 @@ public class ImageEffect : MonoBehaviour
         }
         else
         {
-            MyNovice[index].iSaccurateHitTime = false;
+            MyNovice[index].isAccurateHitTime = false;
             MyNovice[index].gameObject.GetComponent<Image>().sprite = normal;
         }
 
@@ -73,7 +73,7 @@ public class ImageEffect : MonoBehaviour
         for (int i =0;i < MyNovice.Length; i++)
         {
             MyNovice[i].gameObject.GetComponent<Image>().sprite = normal;
-            MyAniamtion[i].Play("NoviceNoneAniamtion");
+            MyAnimation[i].Play("NoviceNoneAniamtion");
         }
     }
 }

@@ -82,12 +82,12 @@ public class LeaderBoardUI : MonoBehaviour
     }
 
 
-    void onValueChanged(Vector2 _postion)
+    void onValueChanged(Vector2 _position)
     {
         
          // A y below 0 means the list is pulled past its bottom; each such change loads the next
          // twenty scores.
-         if (_postion.y < 0)
+         if (_position.y < 0)
          {
              startIndex += 20;
 
@@ -101,7 +101,7 @@ public class LeaderBoardUI : MonoBehaviour
     void OnEnable()
     {
         Firebase.Analytics.FirebaseAnalytics.LogEvent("OpenLeaderBoard");
-        DestoryItems();
+        DestroyItems();
         InitScoreItems();
     }
 
@@ -117,7 +117,7 @@ public class LeaderBoardUI : MonoBehaviour
         this.gameObject.SetActive(false);
     }
 
-    GameObject CreatScoreItem(IScore score, IUserProfile user)
+    GameObject CreateScoreItem(IScore score, IUserProfile user)
     {
         // Clones the row template, which may be inactive, so it is shown after cloning.
         GameObject item = GameObject.Instantiate(ScoreItem);
@@ -198,7 +198,7 @@ public class LeaderBoardUI : MonoBehaviour
     /// </summary>
     public void ReceiveScoreData(IScore[] _scores, IUserProfile[] users, IScore PlayerScore)
     {
-        DestoryItems();
+        DestroyItems();
         scores = _scores;
         userPros =users;
         ScrollRect.verticalNormalizedPosition=1;
@@ -219,7 +219,7 @@ public class LeaderBoardUI : MonoBehaviour
                 IUserProfile pro = GetIUserProfile(userPros, scores[i].userID);
                 if (pro != null && scores[i] != null)
                 {
-                    GameObject item = CreatScoreItem(scores[i],pro);
+                    GameObject item = CreateScoreItem(scores[i],pro);
                     Items.Add(item);
                 }
 
@@ -231,7 +231,7 @@ public class LeaderBoardUI : MonoBehaviour
     }
 
     //移除分数item
-    public void DestoryItems()
+    public void DestroyItems()
     {
         for (int i = 0; i < Items.Count; i++)
         {
@@ -244,7 +244,7 @@ public class LeaderBoardUI : MonoBehaviour
 
     /// <summary>
     /// The player's own row is shown only when both the score and its profile are found; otherwise
-    /// it stays hidden from DestoryItems.
+    /// it stays hidden from DestroyItems.
     /// </summary>
     public void ReceiveMyScore(IUserProfile[] users, IScore score)
     {
@@ -313,7 +313,7 @@ public class LeaderBoardUI : MonoBehaviour
     {
         if (toggle.isOn)
         {
-            DestoryItems();
+            DestroyItems();
             GameSocialManager.LoadScore(TimeScope.Today, ReceiveScoreData);
             Debug.Log("SelectDaily" + toggle.isOn);
         }
@@ -323,7 +323,7 @@ public class LeaderBoardUI : MonoBehaviour
     {
         if (toggle.isOn)
         {
-            DestoryItems();
+            DestroyItems();
             GameSocialManager.LoadScore(TimeScope.Week, ReceiveScoreData);
             Debug.Log("SelectWeekly" + toggle.isOn);
         }
@@ -334,7 +334,7 @@ public class LeaderBoardUI : MonoBehaviour
     {
         if (toggle.isOn)
         {
-            DestoryItems();
+            DestroyItems();
             GameSocialManager.LoadScore(TimeScope.AllTime, ReceiveScoreData);
             Debug.Log("SelectAllTime" + toggle.isOn);
         }

@@ -32,7 +32,7 @@ public class LevelConfig
     /// <summary>
     /// Levels count from 1; past the last one they start again from the first.
     /// </summary>
-    public LevelData GetLevelDataWitchLevel(int level)
+    public LevelData GetLevelDataWithLevel(int level)
     {
         return levelDatas[(level - 1) % levelDatas.Count];
     }

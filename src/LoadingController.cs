@@ -94,7 +94,7 @@ public class LoadingController : MonoBehaviour {
         if (mapController._loadComplete && !IsloadComplete)
         {
             IsloadComplete = true;
-            StartCoroutine(play_monjey_lookAni(2));
+            StartCoroutine(play_monkey_lookAni(2));
         }
      
 
@@ -117,12 +117,12 @@ public class LoadingController : MonoBehaviour {
             // 560 is the top of the flag's travel: 435 + 125 at full progress.
             if (haidao_qizi.transform.position.y < 560)
             {
-                UpdatePandaPostion();
+                UpdateFlagPosition();
             }
         }
     }
 
-    private void UpdatePandaPostion()
+    private void UpdateFlagPosition()
     {
         // Eases toward the real progress at 5% of the gap per frame, so the flag never jumps; e.g.
         // from 0.40 toward 1.0 the next value is 0.43.
@@ -149,7 +149,7 @@ public class LoadingController : MonoBehaviour {
     /// Waits the given seconds after loading finishes before hiding the text and starting the
     /// camera move.
     /// </summary>
-    private IEnumerator play_monjey_lookAni(float time)
+    private IEnumerator play_monkey_lookAni(float time)
     {
         yield return new WaitForSeconds(time);
         LoadingText.gameObject.SetActive(false);

@@ -33,7 +33,7 @@ public class MainGameController : GameController
         uIController.Pause.GetComponent<Button>().onClick.AddListener(UI_PauseClick);
 
         uIController.Return.GetComponent<Button>().onClick.RemoveAllListeners();
-        uIController.Return.GetComponent<Button>().onClick.AddListener(OnReturnGameMenuScenceClick);
+        uIController.Return.GetComponent<Button>().onClick.AddListener(OnReturnGameMenuSceneClick);
 
         uIController.Play.GetComponent<Button>().onClick.RemoveAllListeners();
         uIController.Play.GetComponent<Button>().onClick.AddListener(OnResumeGameClickHandler);
@@ -41,7 +41,7 @@ public class MainGameController : GameController
 
         // These are removed in OnDisable, and that pairing keeps each handler registered once per
         // enable.
-        CustomTouch.SwapeEventDispatcher += QuickSwipe;
+        CustomTouch.SwipeEventDispatcher += QuickSwipe;
         CustomTouch.DownEventDispatcher += OnTouchStart;
 
         buttonjiaxue.GetComponent<Button>().onClick.RemoveAllListeners();
@@ -52,7 +52,7 @@ public class MainGameController : GameController
 
     void OnDisable()
     {
-        CustomTouch.SwapeEventDispatcher -= QuickSwipe;
+        CustomTouch.SwipeEventDispatcher -= QuickSwipe;
         CustomTouch.DownEventDispatcher -= OnTouchStart;
         _OnDisable();
     }
@@ -66,7 +66,7 @@ public class MainGameController : GameController
         config.InitConfig();
     }
     
-    public override void UpdateLevelEevaluate(int _level = 1)
+    public override void UpdateLevelEvaluate(int _level = 1)
     {
         // Notes and effects are cleared before the score is posted and the next song loads.
         ClearAnyNoteList();

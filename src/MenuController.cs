@@ -123,7 +123,7 @@ public class MenuController : MonoBehaviour,IMusicBeatsListener {
 
         MenuLevelConfig config = new MenuLevelConfig();
         config.InitConfig();
-        levelData = config.GetLevelDataWitchLevel(1);
+        levelData = config.GetLevelDataWithLevel(1);
         musicInterface.StartPlay(levelData);
 
     }

@@ -27,7 +27,7 @@ public class NoteController : NoteControllerBase
 
     const float accuratePunchSpeedX = 150f, accuratePunchSpeedY = 200f, accuratePunchSpeedZ = 100f, noneAccuratePunchSpeedX = 80f, noneAccuratePunchSpeedY = 60f, noneAccuratePunchSpeedZ = 0f;
 
-    public float TargetAaccuratePunchSpeedX;
+    public float TargetAccuratePunchSpeedX;
     private float XInitSpeed, YInitSpeed, ZInitSpeed;
     private float throwFlyTime;
     private float TotalThrowFlyTime;
@@ -95,7 +95,7 @@ public class NoteController : NoteControllerBase
 
         ZInitSpeed = (ztarget - WindVelocityZ * Ztarget_back * Ztarget_back / 2) / Ztarget_back;
 
-        TargetAaccuratePunchSpeedX = ThrowDirection == "RIGHT" ? accuratePunchSpeedX : -accuratePunchSpeedX;
+        TargetAccuratePunchSpeedX = ThrowDirection == "RIGHT" ? accuratePunchSpeedX : -accuratePunchSpeedX;
 
         // Anchoring to now means the first Update doesn't count time from before the throw.
         lastMusicTime = gameController.getCurrentPlayTime();
@@ -114,11 +114,11 @@ public class NoteController : NoteControllerBase
         // log, and the flight afterwards is the same.
         float timeDelta = accurateBeatTime - gameController.getCurrentPlayTime();
 
-        if (timeDelta > minAccutateBeatTime / 2)
+        if (timeDelta > minAccurateBeatTime / 2)
         {
             Debug.Log("准确击中 偏前");
         }
-        else if (timeDelta < -minAccutateBeatTime / 2)
+        else if (timeDelta < -minAccurateBeatTime / 2)
         {
             Debug.Log("准确击中偏后");
         }
@@ -168,7 +168,7 @@ public class NoteController : NoteControllerBase
     public override void ChangeToNoneAccuratePunch()
     {
         //如果敲击时间小于最早可敲时间
-        if (gameController.getCurrentPlayTime() >= accurateBeatTime - minAccutateBeatTime + 0.015f)
+        if (gameController.getCurrentPlayTime() >= accurateBeatTime - minAccurateBeatTime + 0.015f)
         {
             throwFlyTime = 0;
             RealHitPosition = this.transform.position;
@@ -192,7 +192,7 @@ public class NoteController : NoteControllerBase
         }
         else
         {
-            // A punch earlier than minAccutateBeatTime - 0.015 s before the accurate beat is
+            // A punch earlier than minAccurateBeatTime - 0.015 s before the accurate beat is
             // deferred. Update retries it each frame while the note is still in state 1.
             TemState = 3;
         }
@@ -562,7 +562,7 @@ public class NoteController : NoteControllerBase
 
         float AbsDeltaTime = System.Math.Abs(DeltaTime);
 
-        if (AbsDeltaTime <= minAccutateBeatTime)
+        if (AbsDeltaTime <= minAccurateBeatTime)
         {
             transform.Find("Ball").GetComponent<MeshRenderer>().material.SetColor("_Illum", Color.red);
         }

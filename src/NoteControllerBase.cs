@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// One thrown note, set up by the GameController from its Notes and NotePositionConfig. Times are
 /// music times in seconds: the note meets its punch point at accurateBeatTime, can be punched within
-/// minDeviationBeatTime of it (accurately within minAccutateBeatTime), and is missed after deadlineTime.
+/// minDeviationBeatTime of it (accurately within minAccurateBeatTime), and is missed after deadlineTime.
 /// </summary>
 public abstract class NoteControllerBase : MonoBehaviour
 {
@@ -18,7 +18,7 @@ public abstract class NoteControllerBase : MonoBehaviour
     public float TotalflyingTime;
     public float GravityY;
     public float accurateBeatTime;
-    public float minAccutateBeatTime;
+    public float minAccurateBeatTime;
     public float minDeviationBeatTime;
     public float deadlineTime;
     public Vector3 SwipeHidePosition;

@@ -6,5 +6,5 @@ public class Novice : MonoBehaviour
     /// This is set by ImageEffect.SetNoviceColor and read by EnlargeEffectFunc to choose the hit
     /// animation.
     /// </summary>
-    public bool iSaccurateHitTime;
+    public bool isAccurateHitTime;
 }

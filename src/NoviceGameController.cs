@@ -20,13 +20,13 @@ public class NoviceGameController : GameController
             StartGame();
             SetTouchActive(true);
         });
-        CustomTouch.SwapeEventDispatcher += QuickSwipe;
+        CustomTouch.SwipeEventDispatcher += QuickSwipe;
         CustomTouch.DownEventDispatcher += OnTouchStart;
     }
 
     void OnDisable()
     {
-        CustomTouch.SwapeEventDispatcher -= QuickSwipe;
+        CustomTouch.SwipeEventDispatcher -= QuickSwipe;
         CustomTouch.DownEventDispatcher -= OnTouchStart;
         _OnDisable();
     }
@@ -46,7 +46,7 @@ public class NoviceGameController : GameController
         {
             imageEffect.SetNoviceColor(hintIndex, false);
         }
-        hintIndex = beatIndex % imageEffect.MyAniamtion.Length;
+        hintIndex = beatIndex % imageEffect.MyAnimation.Length;
         imageEffect.SetNoviceColor(hintIndex, value != 0, value == 1 ? "left" : value == 2 ? "Right" : "leftAndRight");
     }
 
@@ -58,7 +58,7 @@ public class NoviceGameController : GameController
         }
     }
 
-    public override void UpdateLevelEevaluate(int _level = 1)
+    public override void UpdateLevelEvaluate(int _level = 1)
     {
         gameObject.SetActive(false);
         mainGameController.gameObject.SetActive(true);
