@@ -15,8 +15,8 @@ public class AchievementUI : MonoBehaviour
     public Image ImageContent;
     AchievementManager achievementManager = new AchievementManager();
 
-    private GameObject NextIcon;
-    private Sprite NextIconBG;
+    private GameObject SelectedIcon;
+    private Sprite SelectedIconBG;
 
     List<AchievementIcon> achievementIcons = new List<AchievementIcon>();
 
@@ -94,21 +94,21 @@ public class AchievementUI : MonoBehaviour
         Debug.Log("onClickHandler  "+id);
 
         // Restores the previous selection's background before marking the new one.
-        if(NextIcon!=null && NextIcon!= achievementIcons[id - 1].gameObject)
+        if(SelectedIcon!=null && SelectedIcon!= achievementIcons[id - 1].gameObject)
         {
-            NextIcon.transform.Find("Image_Bg").GetComponent<Image>().sprite = NextIconBG;
-            NextIcon.transform.Find("Image_Bg").GetComponent<Image>().SetNativeSize();
+            SelectedIcon.transform.Find("Image_Bg").GetComponent<Image>().sprite = SelectedIconBG;
+            SelectedIcon.transform.Find("Image_Bg").GetComponent<Image>().SetNativeSize();
         }
-        if (NextIcon != achievementIcons[id - 1].gameObject)
+        if (SelectedIcon != achievementIcons[id - 1].gameObject)
         {
-            NextIconBG = achievementIcons[id - 1].transform.Find("Image_Bg").GetComponent<Image>().sprite;
+            SelectedIconBG = achievementIcons[id - 1].transform.Find("Image_Bg").GetComponent<Image>().sprite;
         }
 
         achievementIcons[id - 1].transform.Find("Image_Bg").GetComponent<Image>().sprite = ImageSelect;
         achievementIcons[id - 1].transform.Find("Image_Bg").GetComponent<Image>().SetNativeSize();
 
       
-        NextIcon = achievementIcons[id - 1].gameObject;
+        SelectedIcon = achievementIcons[id - 1].gameObject;
 
         if(achievementIcons[id - 1].AchievementActivate)
         {

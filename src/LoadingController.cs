@@ -22,7 +22,7 @@ public class LoadingController : MonoBehaviour {
     private bool IsloadComplete;
 
     //android插件对戏
-    private AndroidJavaObject m_activity;
+    private AndroidJavaObject soundPoolPlugin;
 
 
     Animation CameraAni;
@@ -40,12 +40,12 @@ public class LoadingController : MonoBehaviour {
     {
         // Projects the 3D anchor point to screen space and then into canvas-local space, so the
         // percent text sits over a world object whatever the screen size.
-        Vector2 viewportPosition = MainCamera.WorldToScreenPoint(LoadingTextPoint.transform.position);
-        Vector2 screenPosition;
+        Vector2 screenPoint = MainCamera.WorldToScreenPoint(LoadingTextPoint.transform.position);
+        Vector2 localPoint;
                                                          //转换  
         if (RectTransformUtility.ScreenPointToLocalPointInRectangle(Canvas.transform as RectTransform,
-            viewportPosition, uicamera, out screenPosition))
-            LoadingText.transform.localPosition = screenPosition;
+            screenPoint, uicamera, out localPoint))
+            LoadingText.transform.localPosition = localPoint;
 
 
         peiJueController.Play_Monkey_shengqi_Ani(1);
@@ -162,8 +162,8 @@ public class LoadingController : MonoBehaviour {
     /// </summary>
     private void createSoundPool()
     {
-        m_activity = new AndroidJavaObject("com.callavik.nativesoundpool.UnityAndroidPlugin");
-        m_activity.CallStatic<bool>("createSoundPool", GameController.SOUNDPOOLNAME);
+        soundPoolPlugin = new AndroidJavaObject("com.callavik.nativesoundpool.UnityAndroidPlugin");
+        soundPoolPlugin.CallStatic<bool>("createSoundPool", GameController.SOUNDPOOLNAME);
     }
 
     private void loadSound()
@@ -171,7 +171,7 @@ public class LoadingController : MonoBehaviour {
         AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
-        m_activity.CallStatic("loadSound", currentActivity, GameController.SOUNDPOOLNAME);
+        soundPoolPlugin.CallStatic("loadSound", currentActivity, GameController.SOUNDPOOLNAME);
     }
 
 

@@ -161,9 +161,9 @@ public class MenuController : MonoBehaviour,IMusicBeatsListener {
     {
         if (Application.platform == RuntimePlatform.Android)
         {
-            AndroidJavaObject m_activity = new AndroidJavaObject("com.callavik.nativesoundpool.UnityAndroidPlugin");
-            m_activity.CallStatic("releaseSoundPool", GameController.SOUNDPOOLNAME);
-            m_activity.CallStatic("Release");
+            AndroidJavaObject soundPoolPlugin = new AndroidJavaObject("com.callavik.nativesoundpool.UnityAndroidPlugin");
+            soundPoolPlugin.CallStatic("releaseSoundPool", GameController.SOUNDPOOLNAME);
+            soundPoolPlugin.CallStatic("Release");
         }
     }
 

@@ -238,8 +238,8 @@ public class NoteController : NoteControllerBase
             return;
 
         float oneFrameTime = gameController.GetOneFrameTime();
-        float dt = gameController.getCurrentPlayTime();
-        float curDeltaTime = dt - lastMusicTime;
+        float curMusicTime = gameController.getCurrentPlayTime();
+        float curDeltaTime = curMusicTime - lastMusicTime;
         // Music time can stand still between frames. The note still moves one frame, paid first
         // from OffsetTime, and anything beyond that is owed in TotalDeltaTime and subtracted once
         // music time moves again.
@@ -274,11 +274,11 @@ public class NoteController : NoteControllerBase
                 {
                     // Steps of 0.01 or less, including negative ones, are raised to one full frame
                     // paid from OffsetTime. Any shortfall is owed again in TotalDeltaTime.
-                    float speed = oneFrameTime - curDeltaTime;
-                    if (OffsetTime >= speed)
+                    float missingTime = oneFrameTime - curDeltaTime;
+                    if (OffsetTime >= missingTime)
                     {
                         curDeltaTime = oneFrameTime;
-                        OffsetTime -= speed;
+                        OffsetTime -= missingTime;
                     }
                     else
                     {
@@ -295,7 +295,7 @@ public class NoteController : NoteControllerBase
             }
         }
        
-        lastMusicTime = dt;
+        lastMusicTime = curMusicTime;
 
         // This runs before the deadline check, so a deferred punch that becomes valid this frame
         // is not turned into a miss.
@@ -448,19 +448,19 @@ public class NoteController : NoteControllerBase
                 GameObject go = GameObject.Instantiate(gameController.CollideEffect, this.transform.position, Quaternion.identity, gameController.Creat_EffectsParent);
                 go.transform.localScale = new Vector3(3, 3, 3);
 
-                Vector3 efftPos;
+                Vector3 effectPos;
                 if (ThrowDirection == "LEFT")
                 {
                     // FlyingStage - 2 is 0 at the first change, and the three entries cover stages
                     // 2 to 4.
-                    efftPos = NotePositionConfig.CollideEffectPosLeft[FlyingStage - 2];
+                    effectPos = NotePositionConfig.CollideEffectPosLeft[FlyingStage - 2];
                 }
                 else
                 {
-                    efftPos = NotePositionConfig.CollideEffectPosRight[FlyingStage - 2];
+                    effectPos = NotePositionConfig.CollideEffectPosRight[FlyingStage - 2];
                 }
 
-                go.transform.position = efftPos;
+                go.transform.position = effectPos;
             }
 
             Vector3 UpdatePosition = new Vector3(curX, curY, curZ);
