@@ -153,7 +153,7 @@ public class LeaderBoardUI : MonoBehaviour
 
             Text rankText = item.transform.Find("Sprite_RankBg/Text_Ranking").gameObject.GetComponent<Text>();
             rankText.text = score.rank + "";
-            rankText.transform.gameObject.SetActive(true);
+            rankText.gameObject.SetActive(true);
 
         }
 
@@ -287,7 +287,7 @@ public class LeaderBoardUI : MonoBehaviour
 
                 Text rankText = MyItem.transform.Find("Sprite_RankBg/Text_Ranking").gameObject.GetComponent<Text>();
                 rankText.text = score.rank + "";
-                rankText.transform.gameObject.SetActive(true);
+                rankText.gameObject.SetActive(true);
 
             }
 

@@ -58,7 +58,7 @@ public class LoadingController : MonoBehaviour {
         CameraAni.Stop();
 
         Camera.main.transform.position = new Vector3(0, 480, -100);
-        Camera.main.GetComponent<Camera>().fieldOfView = 62;
+        Camera.main.fieldOfView = 62;
 
 
         // The continuation runs off the main thread; only Firebase and Debug calls are made there,
@@ -140,8 +140,7 @@ public class LoadingController : MonoBehaviour {
         LoadingText.text = progress + " %";
 
         // Maps 0..1 progress to a 0..125 unit rise above the flag's base height of 435.
-        float New_Current_Lerpvalue = Current_Lerpvalue * 125f;
-        haidao_qizi.transform.position = new Vector3(haidao_qizi.transform.position.x, 435 + New_Current_Lerpvalue, haidao_qizi.transform.position.z);
+        haidao_qizi.transform.position = new Vector3(haidao_qizi.transform.position.x, 435 + Current_Lerpvalue * 125f, haidao_qizi.transform.position.z);
     }
 
 

@@ -172,14 +172,13 @@ public class MenuController : MonoBehaviour,IMusicBeatsListener {
     /// </summary>
     public void BeginGame()
     {
-        string eventName = "start";
         // The counter is incremented before it is read, so the first start logs "1".
-        Firebase.Analytics.Parameter[] parameters = new Firebase.Analytics.Parameter[]
+        Parameter[] parameters = new Parameter[]
         {
-              new Firebase.Analytics.Parameter("startCount",""+ ++FirebaseAnalyticsCount.GetInstance().Analytics_Start_Count),
+              new Parameter("startCount",""+ ++FirebaseAnalyticsCount.GetInstance().Analytics_Start_Count),
         };
           
-        Firebase.Analytics.FirebaseAnalytics.LogEvent(eventName, parameters);
+        FirebaseAnalytics.LogEvent("start", parameters);
 
         Camera.main.GetComponent<Animation>().Stop();
         Camera.main.transform.position = new Vector3(0,0,-100);

@@ -13,7 +13,7 @@ public class NoteController : NoteControllerBase
     {
         // This needs an object tagged "GameController" carrying a GameController, because every
         // later timing call goes through it.
-        gameController = (GameObject.FindWithTag("GameController")).GetComponent<GameController>();
+        gameController = GameObject.FindWithTag("GameController").GetComponent<GameController>();
     }
 
     #region 初始球抛出位置计算
@@ -392,7 +392,6 @@ public class NoteController : NoteControllerBase
                 PunchPosX = NoteEachStagePos[FlyingStage].x;
                 PunchPosY = NoteEachStagePos[FlyingStage].y;
 
-                float _flyTime2 = StageFlyingTime;
                 //处理需要变向的物体
                 if (TotalFlyCount == 4 && FlyingStage > 1)
                 {
@@ -440,9 +439,9 @@ public class NoteController : NoteControllerBase
                 curZ = NoteEachStagePos[FlyingStage - 1].z;
                 
                 float Xtarget = PunchPosX - NoteEachStagePos[FlyingStage - 1].x;
-                float Ytarget = _flyTime2 / 2 - (NoteEachStagePos[FlyingStage - 1].y - PunchPosY) / (TargetGravityY * _flyTime2);
+                float Ytarget = StageFlyingTime / 2 - (NoteEachStagePos[FlyingStage - 1].y - PunchPosY) / (TargetGravityY * StageFlyingTime);
 
-                XInitSpeed = (Xtarget - WindVelocityX * _flyTime2 * _flyTime2 / 2) / _flyTime2;
+                XInitSpeed = (Xtarget - WindVelocityX * StageFlyingTime * StageFlyingTime / 2) / StageFlyingTime;
                 YInitSpeed = Ytarget * TargetGravityY;
 
                 GameObject go = GameObject.Instantiate(gameController.CollideEffect, this.transform.position, Quaternion.identity, gameController.Creat_EffectsParent);
@@ -463,8 +462,7 @@ public class NoteController : NoteControllerBase
                 go.transform.position = effectPos;
             }
 
-            Vector3 UpdatePosition = new Vector3(curX, curY, curZ);
-            this.transform.position = UpdatePosition;
+            this.transform.position = new Vector3(curX, curY, curZ);
         }
         else if (FlyState == 2)
         {
@@ -474,8 +472,7 @@ public class NoteController : NoteControllerBase
             float curY = RealHitPosition.y + YInitSpeed * throwFlyTime - GravityY * throwFlyTime * throwFlyTime / 2;
             float curZ = RealHitPosition.z + ZInitSpeed * throwFlyTime;
 
-            Vector3 UpdatePosition = new Vector3(curX, curY, curZ);
-            this.transform.position = UpdatePosition;
+            this.transform.position = new Vector3(curX, curY, curZ);
 
             if (RealBody != null)
             {
@@ -498,8 +495,7 @@ public class NoteController : NoteControllerBase
             float curY = RealHitPosition.y + YInitSpeed * throwFlyTime - GravityY * throwFlyTime * throwFlyTime / 2;
             float curZ = RealHitPosition.z + ZInitSpeed * throwFlyTime + WindVelocityZ * TotalThrowFlyTime * TotalThrowFlyTime / 2;
 
-            Vector3 UpdatePosition = new Vector3(curX, curY, curZ);
-            this.transform.position = UpdatePosition;
+            this.transform.position = new Vector3(curX, curY, curZ);
 
             if (RealBody != null)
             {
@@ -514,8 +510,7 @@ public class NoteController : NoteControllerBase
             float curY = RealHitPosition.y + YInitSpeed * throwFlyTime - GravityY * throwFlyTime * throwFlyTime / 2;
             float curZ = RealHitPosition.z + ZInitSpeed * throwFlyTime;
 
-            Vector3 UpdatePosition = new Vector3(curX, curY, curZ);
-            this.transform.position = UpdatePosition;
+            this.transform.position = new Vector3(curX, curY, curZ);
             if (RealBody != null)
             {
                 RealBody.Rotate(0, 0, RotateSpeed * Time.deltaTime);
@@ -560,7 +555,7 @@ public class NoteController : NoteControllerBase
         //需要与 点击间隔做对应
         float DeltaTime = accurateBeatTime - gameController.getCurrentPlayTime();
 
-        float AbsDeltaTime = System.Math.Abs(DeltaTime);
+        float AbsDeltaTime = Math.Abs(DeltaTime);
 
         if (AbsDeltaTime <= minAccurateBeatTime)
         {
