@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using static Jobs;
+using static SessionTests;
 
 internal static class Play
 {

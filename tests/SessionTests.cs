@@ -7,8 +7,8 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>One test a job, run as a player would: the scene, then typed commands.</summary>
-public class Jobs
+/// <summary>Plays the example scene as a player would, by typed commands.</summary>
+public class SessionTests
 {
     internal static string Run(params string[] commands) => Capture(() => commands.ToList().ForEach(Program.Run));
 
